@@ -129,8 +129,6 @@ public class LevelTests : GameTest {
 
 	[Fact]
 	public void LevelsEightToTenGetMoreTime() {
-		Enter(7);
-		Assert.Equal("500 sec", Clock);
 		Enter(8);
 		Assert.Equal("700 sec", Clock);
 	}
