@@ -122,14 +122,14 @@ public class GameOver : MonoBehaviour {
 	
 	}
 
-	public void rateUsRateUsDialogueueYesBtn()
+	public void rateUsDialogueYesBtn()
 	{
 		PlayerPrefs.SetInt("RateUs", 1);
 		string url = "https://play.google.com/store/apps/details?id=com.example.jungleanimalstraintransport";//page link url here
 		Application.OpenURL(url);
 		RateUsDialogue.SetActive(false);
 	}
-	public void rateUsRateUsDialogueueNoBtn()
+	public void rateUsDialogueNoBtn()
 	{
 		RateUsDialogue.SetActive(false);
 	}

@@ -232,8 +232,8 @@ public static class Program {
 		g.levelComplete = Panel("Level Complete");
 		g.skipDialog = Panel("Skip Dialog");
 		g.RateUsDialogue = Panel("Rate Us");
-		Btn("Yes", g.rateUsRateUsDialogueueYesBtn, g.RateUsDialogue);
-		Btn("No", g.rateUsRateUsDialogueueNoBtn, g.RateUsDialogue);
+		Btn("Yes", g.rateUsDialogueYesBtn, g.RateUsDialogue);
+		Btn("No", g.rateUsDialogueNoBtn, g.RateUsDialogue);
 		g.earningTxt = Txt("Earning", "New Text");
 		g.timeTxt = Txt("Time", "New Text");
 		g.totalEarningTxt = Obj("Total Earning");
