@@ -113,7 +113,7 @@ public class HudCamera : MonoBehaviour {
 		
 		
 
-		cameraScript = (SmoothFollowCSharp)mainCamera.GetComponent ("SmoothFollowCSharp");
+		cameraScript = mainCamera.GetComponent<SmoothFollowCSharp> ();
 		
 	}
 	

@@ -43,7 +43,6 @@ namespace UnityEngine {
 			return c;
 		}
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public static GameObject Find(string name) => PlayerLoop.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 	}
 
