@@ -19,7 +19,7 @@ public class HudCamera : MonoBehaviour {
 	/// <summary>
 	/// True means the horn may sound; it stays false for 8 seconds after each honk.
 	/// </summary>
-	private bool hornPressed = true;
+	private bool hornReady = true;
 
 	public GameObject horn;
 	public GameObject pauseMenu;
@@ -190,9 +190,9 @@ public class HudCamera : MonoBehaviour {
 
 	public void Horn()
 	{
-		if (hornPressed) {
+		if (hornReady) {
 			horn.GetComponent<AudioSource> ().Play ();
-			hornPressed = false;
+			hornReady = false;
 			StartCoroutine("Delay");
 		}
 	}
@@ -339,7 +339,7 @@ public class HudCamera : MonoBehaviour {
 	IEnumerator Delay()
 	{
 		yield return new WaitForSeconds (8);
-		hornPressed = true;
+		hornReady = true;
 	}
 	
 	IEnumerator wait() {
