@@ -125,8 +125,7 @@ public class GameOver : MonoBehaviour {
 	public void rateUsDialogueYesBtn()
 	{
 		PlayerPrefs.SetInt("RateUs", 1);
-		string url = "https://play.google.com/store/apps/details?id=com.example.jungleanimalstraintransport";//page link url here
-		Application.OpenURL(url);
+		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.jungleanimalstraintransport");
 		RateUsDialogue.SetActive(false);
 	}
 	public void rateUsDialogueNoBtn()

@@ -135,7 +135,6 @@ public class LevelSelection : MonoBehaviour {
 		// Resets the chosen level to 1; callers set the real level afterwards.
 		PlayerPrefs.SetInt ("Level", 1);
 		for (int i =0; i<levelButton.Length;i++) {
-			int x=i+1;
 			levelButton[i].transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		}
 	}

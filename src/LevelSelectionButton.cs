@@ -23,8 +23,7 @@ public class LevelSelectionButton : MonoBehaviour {
 	/// </summary>
 	public void GetName()
 	{
-		string name = this.gameObject.name;
-		levelSelectionObj.LoadLevel (name);
+		levelSelectionObj.LoadLevel (gameObject.name);
 	}
 
 	
