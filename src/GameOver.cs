@@ -50,9 +50,9 @@ public class GameOver : MonoBehaviour {
 		if (PlayerPrefs.GetString ("GameOver") == "TimeUp") {
 			GoogleAnalytics.instance.LogScreen ("TimeUp= " + PlayerPrefs.GetInt ("Level"));
 			GetComponent<AudioSource> ().PlayOneShot (gameoverclip);
-			earningTxt.GetComponent<Text>().text = (0).ToString ();
+			earningTxt.text = "0";
 
-			timeTxt.GetComponent<Text>().text = ((0)+"sec").ToString ();
+			timeTxt.text = "0sec";
 			timeUp.SetActive (true);
 		
 		} 
@@ -61,8 +61,8 @@ public class GameOver : MonoBehaviour {
 			GoogleAnalytics.instance.LogScreen ("LevelFailed= " + PlayerPrefs.GetInt ("Level"));
 
 			GetComponent<AudioSource> ().PlayOneShot (gameoverclip);
-			earningTxt.GetComponent<Text>().text = (0).ToString ();
-			timeTxt.GetComponent<Text>().text = ((0)+"sec").ToString ();
+			earningTxt.text = "0";
+			timeTxt.text = "0sec";
 			crash.SetActive (true);
 		} 
 
@@ -73,8 +73,8 @@ public class GameOver : MonoBehaviour {
 			// Time and earning text are filled in only on the first clear of the newest level; on
 			// a replay they keep their scene defaults.
 			if(PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level")){
-				timeTxt.GetComponent<Text>().text = ((PlayerPrefs.GetInt ("Time"))+"sec").ToString ();
-				earningTxt.GetComponent<Text>().text = (100).ToString ();
+				timeTxt.text = PlayerPrefs.GetInt ("Time") + "sec";
+				earningTxt.text = "100";
 				PlayerPrefs.SetInt("UnlockedLevel" , PlayerPrefs.GetInt("UnlockedLevel") + 1);
 			}
 

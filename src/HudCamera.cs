@@ -123,9 +123,9 @@ public class HudCamera : MonoBehaviour {
 		throttlevalue = throttle.value;
 
 		// Speed is shared through the "speed" PlayerPrefs key and shown truncated to whole mph.
-		speed.GetComponent<Text>().text=(System.Convert.ToString((int)PlayerPrefs.GetFloat("speed"))+" mph");
+		speed.text = (int)PlayerPrefs.GetFloat("speed") + " mph";
 
-		time.GetComponent<Text>().text = ((int)mytime+" sec").ToString ();
+		time.text = (int)mytime + " sec";
 		// Checked before the pause test, so the time-up still fires while paused if time is
 		// already out.
 		if ((int)mytime <= 0) {
