@@ -7,7 +7,7 @@ public class LevelSelection : MonoBehaviour {
 	
 	public GameObject[] Levels;
 
-	public UnityEngine.UI.Button[] levelButton;
+	public Button[] levelButton;
 
 	public GameObject backButton;
 
