@@ -145,20 +145,20 @@ public class LevelSelection : MonoBehaviour {
 		setLevelDefault ();
 
 		Debug.Log ("Level name" + levelName);
-		string lastChar;
+		string levelDigits;
 
 		
 		// Names over six characters take two trailing digits: "Level10" gives 10, "Level3" gives
 		// 3. Either part must be digits or int.Parse throws.
 		if (levelName.Length >6) {
 			
-			lastChar = string.Empty + levelName [levelName.Length-2] + levelName [levelName.Length-1];
+			levelDigits = string.Empty + levelName [levelName.Length-2] + levelName [levelName.Length-1];
 		} else {
 			
-			lastChar = string.Empty + levelName [levelName.Length-1];
+			levelDigits = string.Empty + levelName [levelName.Length-1];
 		}
 		
-		levelNum = int.Parse(lastChar);
+		levelNum = int.Parse(levelDigits);
 		Debug.Log ("Level Number "+ levelNum+" is Clicked ");
 		PlayerPrefs.SetInt ("Level", levelNum);
 		nextButtonFunction ();
