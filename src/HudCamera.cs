@@ -17,7 +17,7 @@ public class HudCamera : MonoBehaviour {
 	private bool handBrakePressed = false;
 
 	/// <summary>
-	/// True means the horn may sound; it stays false for 8 seconds after each honk.
+	/// False for 8 seconds after each honk.
 	/// </summary>
 	private bool hornReady = true;
 
